@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows frame time and FPS from a smoothed delta in the top-left corner.
+/// </summary>
+public class FPSDisplay : MonoBehaviour
+{
+    float deltaTime = 0.0f;
+
+    void Update()
+    {
+        // Moves 10% toward the latest frame time each frame, smoothing jumps.
+        this.deltaTime += (Time.deltaTime - this.deltaTime) * 0.1f;
+    }
+
+    void OnGUI()
+    {
+        int w = Screen.width, h = Screen.height;
+
+        GUIStyle style = new GUIStyle();
+
+        Rect rect = new Rect(0, 0, w, h * 2 / 100);
+        style.alignment = TextAnchor.UpperLeft;
+        // Text height is 2% of the screen height, so 1080 pixels gives size 21.
+        style.fontSize = h * 2 / 100;
+        style.normal.textColor = new Color(0.0f, 0.0f, 0.5f, 1.0f);
+        float msec = this.deltaTime * 1000.0f;
+        float fps = 1.0f / deltaTime;
+        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+        GUI.Label(rect, text, style);
+    }
+}
