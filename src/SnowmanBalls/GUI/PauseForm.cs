@@ -8,6 +8,7 @@ namespace SnowmanBalls.GUI
 	public class PauseForm:PauseBaseForm 
 	{
 		int playNextLevelInvisibleCounter;
+		GameObject snow, clouds;
 		public PauseForm()
 		{
 
@@ -36,10 +37,11 @@ namespace SnowmanBalls.GUI
 		public override void Hide()
 		{
 			base.Hide();
-			// GameObject.Find returns only active objects, so "snow" and "clouds" must be active
-			// whenever Hide runs.
-			GameObject.Find("snow").SetActive(Assets.Scripts.GameSettings.Instance.UseDynamicBackgrounds);
-			GameObject.Find("clouds").SetActive(Assets.Scripts.GameSettings.Instance.UseDynamicBackgrounds);
+			// Kept once found: GameObject.Find returns only active objects.
+			if (snow == null) snow = GameObject.Find("snow");
+			if (clouds == null) clouds = GameObject.Find("clouds");
+			snow.SetActive(Assets.Scripts.GameSettings.Instance.UseDynamicBackgrounds);
+			clouds.SetActive(Assets.Scripts.GameSettings.Instance.UseDynamicBackgrounds);
 		
 		}
 
