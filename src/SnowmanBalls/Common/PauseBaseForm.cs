@@ -27,11 +27,11 @@ namespace SnowmanBalls.Common
         }
 
         /// <summary>
-        /// Called each frame by the subclass while the form is shown; Escape is Android's back key.
+        /// Called each frame by the subclass; Escape is Android's back key.
         /// </summary>
         public void OnUpdate()
         {
-            if (allowGoBack && Input.GetKeyDown(KeyCode.Escape))
+            if (allowGoBack && gameObject.activeSelf && Input.GetKeyDown(KeyCode.Escape))
             {
                 Hide();
             }
