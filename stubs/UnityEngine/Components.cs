@@ -7,14 +7,8 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material instance;
         public bool enabled = true;
-
-        public Material material
-        {
-            get { return instance ?? (instance = new Material()); }
-            set { instance = value; }
-        }
+        public Material material { get; } = new Material();
     }
 
     public class SpriteRenderer : Renderer
