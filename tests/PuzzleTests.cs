@@ -113,6 +113,9 @@ public class PuzzleTests : Scene
         Assert.Equal(slot.position, piece.transform.position);
         Assert.False(slot.Find("light").gameObject.activeSelf);
         Assert.Equal(2, dropped);
+
+        Drag(2, -3, -1, -3);
+        Assert.False(highlights.IsSnapped(piece));
     }
 
     [Fact]

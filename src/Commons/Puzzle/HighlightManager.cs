@@ -172,6 +172,8 @@ namespace Commons.Puzzle
             if (this.puzzleToHighlight.ContainsKey(obj.Value))
             {
                 var highSlots = this.puzzleToHighlight[obj.Value];
+                // A piece being dragged is no longer snapped until it is dropped on a lit slot.
+                this.snappedPuzzles.Remove(obj.Value);
                 // All slots of the piece are hidden first so at most one stays lit.
                 highSlots.ForEach(i =>
                     {
