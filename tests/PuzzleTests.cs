@@ -129,11 +129,11 @@ public class PuzzleTests : Scene
         var shoe = Piece("shoeA", -2, 3, Make("shoes", 0, 0, board.transform).transform);
         Slot("slotA", 2, -3);
         Slot("slotB", 2, 0);
-        Slot("slotC", 2, 3);
+        Slot("slotC", 2, 3).gameObject.tag = "shoeSlot";
         var highlights = Board(Manager("puzzle"));
         highlights.AddPuzzleToHighlight("hatA", "slotA");
         highlights.AddPuzzleToHighlight("hatB", "slotB");
-        highlights.AddPuzzleToHighlight("shoeA", "slotC");
+        highlights.AddPuzzleToHighlightByTag("shoeA", "shoeSlot");
         Frames(1);
 
         Drag(-2, -3, 2, -3);

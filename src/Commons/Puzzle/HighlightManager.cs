@@ -39,9 +39,7 @@ namespace Commons.Puzzle
             GameObject puzzleSearchStart = this.GetPuzzleSearchStart();
             var puzzles = GetPuzzles(puzzleSearchStart, puzzleNameBegin);
 
-            // Slots here are always found by the "coal" name prefix; highlightTag only appears in
-            // the log.
-            var highlights = this.transform.GetChildrenByNameStart("coal");
+            var highlights = GameObject.FindGameObjectsWithTag(highlightTag).Select(i => i.transform).ToList();
             if (!highlights.Any())
             {
                 Debug.LogError("AddPuzzleToHighlightByTag highlight not found highlightTag = " + highlightTag);
