@@ -56,7 +56,15 @@ namespace Commons.Effects
             {
                 sr = GetComponent<SpriteRenderer>();
             }
-			// Works only on a SpriteRenderer, whichever component Start picked.
+			if (sr == null)
+			{
+				// Image or Text, as Start picks when there is no SpriteRenderer.
+				var graphic = GetComponent<Graphic>();
+				var clr = graphic.color;
+				clr.a = amount;
+				graphic.color = clr;
+				return;
+			}
 			sr.SetAlpha(amount);
 		}
 
