@@ -41,7 +41,6 @@ public class Floater : EntityBase
         Speed = new Vector2(speed, speed);
 
         Direction = GetRandomVector(1);
-        var v = new Vector2(Speed.x * Direction.x, Speed.y * Direction.y);
     }
 
     protected void OnUpdate()
