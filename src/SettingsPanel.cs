@@ -81,9 +81,8 @@ public class SettingsPanel: MonoBehaviour
 	public void Save()
 	{
 		Assets.Scripts.GameSettings.Instance.UseDynamicBackgrounds=useDynamicBackgrounds.isOn;
-		// Load reads these back correctly only if Difficulty.Normal equals 1.
 		Assets.Scripts.GameSettings.Instance.DifficultyLevel=
-			(Assets.Scripts.GameSettings.Difficulty)((difficultyNormal.isOn)?1:0);
+			difficultyNormal.isOn?Assets.Scripts.GameSettings.Difficulty.Normal:Assets.Scripts.GameSettings.Difficulty.Easy;
 	}
 
 
