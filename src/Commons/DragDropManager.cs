@@ -133,10 +133,10 @@ namespace Commons
                             // Stops the whole search, and no drag starts for this touch.
                             return;
                         }
-                        var dragomgPos = go.transform.position;
-                        dragomgPos.z = -1;
+                        var draggingPos = go.transform.position;
+                        draggingPos.z = -1;
                         dragged = puzzles[go.name];
-                        dragged.transform.position = dragomgPos;
+                        dragged.transform.position = draggingPos;
                         break;
                     }
                     if (go.tag == "puzzle")
